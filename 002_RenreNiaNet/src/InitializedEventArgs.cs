@@ -1,0 +1,8 @@
+using System;
+
+namespace RenreNia.Net
+{
+    public class InitializedEventArgs : EventArgs
+    {
+    }
+}

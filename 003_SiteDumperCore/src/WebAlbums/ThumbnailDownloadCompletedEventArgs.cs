@@ -1,0 +1,9 @@
+using System;
+using SiteDumperCore.Settings;
+
+namespace SiteDumperCore.WebAlbums
+{
+    public class ThumbnailDownloadCompletedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace SiteDumperCore.WebAlbums
+{
+    public class ThumbnailDownloadExceptionEventArgs:EventArgs
+    {
+        public ThumbnailDownloadExceptionEventArgs()
+        {
+
+        }
+
+    }
+}
