@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RenreNia.Net.HtmlParserEngine;
-using RenreNia.Net.Tools;
 using System.Runtime.Serialization.Formatters.Binary;
 using SiteDumperCore.Settings;
 using System.Runtime.Serialization;

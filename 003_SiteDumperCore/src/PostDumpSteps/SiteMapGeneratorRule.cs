@@ -690,7 +690,7 @@ namespace SiteDumperCore.PostDumpSteps
 					}
 					if (target.UrlDefined)
 					{
-						if (target.UrlMatchType == SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.Undefined || string.IsNullOrEmpty(target.UrlTarget))
+						if (target.UrlMatchType == SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.Unknown || string.IsNullOrEmpty(target.UrlTarget))
 						{
 							OnSiteMapGeneratorRuleValidationErrorMessage("Target url parameters must be defined.");
 							valid = false;
@@ -698,7 +698,7 @@ namespace SiteDumperCore.PostDumpSteps
 					}
 					if (target.PageDepthDefined)
 					{
-						if (target.PageDepthMatchType == SiteMapGeneratorRuleTarget.PageDepthMatchTypeEnum.Undefined)
+						if (target.PageDepthMatchType == SiteMapGeneratorRuleTarget.PageDepthMatchTypeEnum.Unknown)
 						{
 							OnSiteMapGeneratorRuleValidationErrorMessage("Target page depth parameters must be defined.");
 							valid = false;
@@ -706,7 +706,7 @@ namespace SiteDumperCore.PostDumpSteps
 					}
 					if (target.ContentTypeDefined)
 					{
-						if (target.ContentTypeMatchType == SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.Undefined || string.IsNullOrEmpty(target.ContentTypeTarget))
+						if (target.ContentTypeMatchType == SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.Unknown || string.IsNullOrEmpty(target.ContentTypeTarget))
 						{
 							OnSiteMapGeneratorRuleValidationErrorMessage("Target content type parameters must be defined.");
 							valid = false;
@@ -714,7 +714,7 @@ namespace SiteDumperCore.PostDumpSteps
 					}
 					if (target.ReferrerDefined)
 					{
-						if (target.ReferrerMatchType == SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.Undefined || string.IsNullOrEmpty(target.ReferrerTarget))
+						if (target.ReferrerMatchType == SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.Unknown || string.IsNullOrEmpty(target.ReferrerTarget))
 						{
 							OnSiteMapGeneratorRuleValidationErrorMessage("Target referrer parameters must be defined.");
 							valid = false;

@@ -471,7 +471,7 @@ namespace SiteDumperCore.SiteMap
 					}
 				}
 			}
-			if (ChangeFrequencySet && changeFrequency == SiteMapChangeFrequency.None)
+			if (ChangeFrequencySet && changeFrequency == SiteMapChangeFrequency.Undefined)
 			{
 				OnSiteMapRequestValidationErrorMessage("Default change frequency must be set.");
 				valid = false;

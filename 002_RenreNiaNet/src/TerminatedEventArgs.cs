@@ -1,0 +1,8 @@
+using System;
+
+namespace RenreNia.Net
+{
+    public class TerminatedEventArgs : EventArgs
+    {
+    }
+}

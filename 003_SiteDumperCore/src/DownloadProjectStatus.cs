@@ -1,0 +1,11 @@
+namespace SiteDumperCore
+{
+    public enum DownloadProjectStatus
+    {
+        New,
+        Initializing,
+        Initialized,
+        Downloading,
+        Completed
+    }
+}

@@ -1,0 +1,10 @@
+namespace SiteDumperCore
+{
+    public enum DumpStatus
+    {
+        Running,
+        Stopped,
+        Paused,
+        Completed
+    }
+}

@@ -1,0 +1,11 @@
+namespace SiteDumperCore.SiteMap
+{
+    public enum SiteMapRequestStatus
+    {
+        Unknown,
+        Queued,
+        Running,
+        Complete,
+        Failed
+    }
+}

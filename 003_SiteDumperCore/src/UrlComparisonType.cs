@@ -1,0 +1,12 @@
+namespace SiteDumperCore
+{
+    /// <summary>
+    /// Which hosts count as the same site; see UrlComparisonTypeHelper.
+    /// </summary>
+    public enum UrlComparisonType
+    {
+        ExactDomain,
+        AnySubdomain,
+        Any
+    }
+}

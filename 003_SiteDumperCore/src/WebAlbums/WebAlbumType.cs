@@ -1,0 +1,12 @@
+namespace SiteDumperCore.WebAlbums
+{
+    public enum WebAlbumType
+    {
+        Generic,
+        GenericEmbededImages,
+        GenericRemoteHostedWithThumbnailsToPages,
+        GenericRemoteAndLocalThumbnailsToPages,
+        AlbumWithRssAlternateWebAlbum,
+        Facebook
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using RenreNia.Net;
+using RenreNia.Net.HtmlParserEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class RenreNiaNetTests
+    {
+        [Fact]
+        public void DownloadFileSavesContentReportsProgressAndKeepsServerCookies()
+        {
+            string content = new string('x', 10000);
+            using (LocalSite site = new LocalSite())
+            {
+                site.Add("/file.txt", "text/plain", content);
+                site.SetCookie = "session=abc; path=/; expires=Wed, 21 Oct 2037 07:28:00 GMT";
+                string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "file.txt");
+                EnhancedWebClient client = new EnhancedWebClient();
+                long lastProgress = -1;
+                client.DownloadProgress += (sender, e) => lastProgress = e.BytesDownloaded;
+
+                client.DownloadFile(site.Url + "file.txt", target);
+
+                Assert.Equal(content, File.ReadAllText(target));
+                Assert.Equal(content.Length, lastProgress);
+                Assert.Equal("text/plain", client.ContentType);
+                HttpCookieAssert(client, "session", "abc");
+                Assert.Equal("session=abc", client.CookiesString);
+            }
+        }
+
+        private static void HttpCookieAssert(EnhancedWebClient client, string name, string value)
+        {
+            Assert.Equal(value, client.CookiesSetByServer.Single(c => c.Name == name).Value);
+        }
+
+        [Fact]
+        public void ProgressHandlerThatSetsCancelDownloadStopsTheDownload()
+        {
+            using (LocalSite site = new LocalSite())
+            {
+                site.Add("/big.bin", "application/octet-stream", new byte[200000]);
+                string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "big.bin");
+                EnhancedWebClient client = new EnhancedWebClient();
+                client.DownloadProgress += (sender, e) => e.CancelDownload = e.BytesDownloaded > 0;
+
+                client.DownloadFile(site.Url + "big.bin", target, false);
+
+                Assert.True(client.DownloadCancelled);
+                Assert.True(new FileInfo(target).Length < 200000);
+            }
+        }
+
+        [Fact]
+        public void ServerCookieStringSplitsCookiesButNotTheirDates()
+        {
+            var cookies = Utils.ParseCookiesFromServerResponseString(
+                "a=1; expires=Wed, 21 Oct 2037 07:28:00 GMT; path=/x; domain=example.com; HttpOnly,b=2; Secure");
+
+            Assert.Equal(new[] { "a", "b" }, cookies.Select(c => c.Name).ToArray());
+            Assert.Equal("1", cookies[0].Value);
+            Assert.Equal(2037, cookies[0].Expires.Year);
+            Assert.Equal("/x", cookies[0].Path);
+            Assert.Equal("example.com", cookies[0].Domain);
+            Assert.True(cookies[0].HttpOnly);
+            Assert.True(cookies[1].Secure);
+
+            var clientCookies = Utils.ParseCookiesFromClientString("a=1; b=2;");
+            Assert.Equal(new[] { "a=1", "b=2" }, clientCookies.Select(c => c.Name + "=" + c.Value).ToArray());
+        }
+
+        [Fact]
+        public void TokensRebuildThePageAndReadAttributesInEveryQuoting()
+        {
+            string html = "<p>Hi</p><!-- <a href=\"x.html\"> --><A HREF='a.html' class=b>x</a><img src=pic.jpg alt=\"1 > 0\">";
+            HtmlToken[] tokens = HtmlToken.GetHtmlTokens(html);
+
+            Assert.Equal(html, string.Concat(tokens.Select(t => t.TokenString)));
+            Assert.All(tokens, t => Assert.Equal(t.TokenString, html.Substring(t.TokenStartInPage, t.TokenEndInPage - t.TokenStartInPage + 1)));
+            HtmlToken anchor = tokens.Single(t => t.IsHtmlAnchor());
+            Assert.Equal("a.html", anchor.Href);
+            Assert.Equal("b", anchor.GetAttribute("CLASS"));
+            Assert.Equal(string.Empty, anchor.GetAttribute("title"));
+            Assert.Equal(string.Empty, anchor.Src);
+            HtmlToken image = tokens.Single(t => t.IsImg());
+            Assert.Equal("pic.jpg", image.Src);
+            Assert.Equal("1 > 0", image.GetAttribute("alt"));
+            Assert.True(tokens.Single(t => t.TokenString.Contains("x.html")).IsComment());
+            Assert.Equal(string.Empty, tokens[1].GetAttribute("p"));
+        }
+    }
+}
