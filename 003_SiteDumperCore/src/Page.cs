@@ -440,16 +440,16 @@ namespace SiteDumperCore
         }
 
         /// <summary>
-        /// Turns the server path into a relative Windows path under a folder named after the host.
+        /// Turns the server path into a relative path under a folder named after the host.
         /// For example, server path /dir/page.aspx on host example.com becomes dir\page.aspx, then
         /// example.com\dir\page.aspx. Paths over 100 characters are cut to a 36-character GUID plus
         /// their last 80 characters, so 116 in all.
         /// </summary>
         public string GetRawFileName()
         {
-            string returnCompareVar = ServerPath.Replace("/", @"\");
+            string returnCompareVar = ServerPath.Replace('/', Path.DirectorySeparatorChar);
 
-            if (returnCompareVar.IndexOf(@"\") == 0)
+            if (returnCompareVar.IndexOf(Path.DirectorySeparatorChar) == 0)
             {
                 returnCompareVar = returnCompareVar.Substring(1);
             }
@@ -459,7 +459,7 @@ namespace SiteDumperCore
                 returnCompareVar = (Guid.NewGuid().ToString() + returnCompareVar.Substring(returnCompareVar.Length - 80));
             }
 
-            returnCompareVar = url.Host + @"\" + returnCompareVar;
+            returnCompareVar = url.Host + Path.DirectorySeparatorChar + returnCompareVar;
 
             // For an attachment such as attachment; filename="report.pdf", the file name part is
             // replaced and the folder is kept, so example.com\dl\get.aspx becomes

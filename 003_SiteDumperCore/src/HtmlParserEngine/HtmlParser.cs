@@ -118,7 +118,7 @@ namespace SiteDumperCore.HtmlParserEngine
             }
             try
             {
-                var uri = new Uri(link2, UriKind.RelativeOrAbsolute);
+                var uri = new Uri(compareAgainst, link2);
                 return UrlComparisonTypeHelper.UriMatches(compareAgainst, uri, urlComparisonType);
             }
             catch (UriFormatException)

@@ -8,7 +8,7 @@ namespace SiteDumperCore.PageCleanupRules
     {
         public override string PageCleanup(string dirtyPage)
 		{
-			throw new Exception("The method or operation is not implemented.");
+			return System.Text.RegularExpressions.Regex.Replace(dirtyPage, @"\s+", " ");
 		}
     }
 }
