@@ -167,7 +167,7 @@ namespace SiteDumperCore.PostDumpSteps
 								{
 									SiteMapUrl siteMapUrl = new SiteMapUrl(HttpUtility.UrlPathEncode(pageUrl));
 									siteMapUrl.LastModified = page.LastModified;
-									if (this.DefaultChangeFrequency != SiteMapChangeFrequency.Always)
+									if (this.DefaultChangeFrequency != SiteMapChangeFrequency.Undefined)
 									{
 										siteMapUrl.ChangeFrequency = this.DefaultChangeFrequency;
 									}
@@ -220,7 +220,7 @@ namespace SiteDumperCore.PostDumpSteps
 								pageUrl = HttpUtility.UrlPathEncode(pageUrl);
 								SiteMapUrl siteMapUrl = new SiteMapUrl(pageUrl);
 								siteMapUrl.LastModified = page.LastModified;
-								if (this.DefaultChangeFrequency != SiteMapChangeFrequency.Always)
+								if (this.DefaultChangeFrequency != SiteMapChangeFrequency.Undefined)
 								{
 									siteMapUrl.ChangeFrequency = this.DefaultChangeFrequency;
 								}

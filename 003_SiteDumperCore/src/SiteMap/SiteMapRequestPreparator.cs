@@ -118,6 +118,14 @@ namespace SiteDumperCore.SiteMap
             siteMapGenerator.GenerateFromDestinationFiles = false;
             siteMapGenerator.TargetRootUrl = request.TargetRootUrl;
             siteMapGenerator.SiteMapFile = request.SiteMapFilePath;
+            if (request.ChangeFrequencySet)
+            {
+                siteMapGenerator.DefaultChangeFrequency = request.ChangeFrequency;
+            }
+            if (request.PrioritySet)
+            {
+                siteMapGenerator.DefaultPriority = request.Priority;
+            }
             foreach (var rule in request.SiteMapGeneratorRules)
             {
                 siteMapGenerator.AddSiteMapGeneratorRule(rule);
@@ -223,6 +231,11 @@ namespace SiteDumperCore.SiteMap
         {
             LogMessage("dumper_PageDownloadCompleted: {0}", e.Page.ServerPath);
             OnSiteMapRequestMessage(new SiteMapRequestMessageEventArgs(string.Format("Downloaded {0}",e.Page)));
+            if (request.LastModifiedSet)
+            {
+                // The sitemap generator takes each URL's last modified date from its page.
+                e.Page.LastModified = request.LastModified;
+            }
             if (e.Page.ContentType != null && e.Page.ContentType.StartsWith("text/html"))
             {
                 downloadedLinks++;
