@@ -20,6 +20,10 @@ namespace Tests
         public readonly int Port;
         /// <summary>When set, every answer carries this Set-Cookie header.</summary>
         public string SetCookie;
+        /// <summary>When set ("user:password"), requests without these Basic credentials get 401.</summary>
+        public string RequiredLogin;
+        /// <summary>The Cookie header of the last request.</summary>
+        public string LastCookie;
 
         public LocalSite()
         {
@@ -74,6 +78,14 @@ namespace Tests
                 {
                     Requests.Add(context.Request.Url.Host + context.Request.Url.PathAndQuery);
                     found = pages.TryGetValue(context.Request.Url.PathAndQuery, out page);
+                    LastCookie = context.Request.Headers["Cookie"];
+                }
+                if (RequiredLogin != null && context.Request.Headers["Authorization"] != "Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes(RequiredLogin)))
+                {
+                    context.Response.StatusCode = 401;
+                    context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"site\"");
+                    context.Response.Close();
+                    continue;
                 }
                 try
                 {

@@ -132,5 +132,37 @@ namespace Tests
                 Assert.Equal(WebAlbumType.Generic, AlbumFor(site, "<body><p>plain</p></body>").GetWebAlbumType());
             }
         }
+    
+        [Fact]
+        public void DumpSendsTheProjectCookiesAndTheCredentialsOfTheUrl()
+        {
+            using (LocalSite site = SmallSite())
+            {
+                site.RequiredLogin = "user:secret";
+                ProjectSettings settings = Settings(site, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+                settings.StartPages = new StartPage[0];
+                ProjectSettingsHelper.ParseUrlsAndSiteCredentialsFromInput(settings, "http://user:secret@localhost:" + site.Port + "/\r\nnot a url");
+                settings.SetCookies = true;
+                settings.Cookies = "a=1; b=2";
+                settings.ScanOnly = true;
+
+                new Dumper(settings).Dump();
+
+                Assert.Equal(new[] { site.Url }, settings.SiteUrls);
+                Assert.Contains(site.Requests.ToArray(), r => r.EndsWith("/a/page.htm"));
+                Assert.Equal("a=1; b=2", site.LastCookie);
+            }
+        }
+
+        [Fact]
+        public void CommandLineArgumentsReadValuesAndRefuseMissingOnes()
+        {
+            CommandLineArguments arguments = CommandLineArguments.ProcessCommandLineArguments(new[] { "-u", "http://example.com/", "-p", "out", "-c", "a=1", "-ua", "agent" });
+            Assert.True(arguments.Valid);
+            Assert.Equal(new[] { "http://example.com/", "out", "a=1", "agent" }, new[] { arguments.TargetUrl, arguments.TargetPath, arguments.Cookies, arguments.UserAgent });
+
+            Assert.False(CommandLineArguments.ProcessCommandLineArguments(new[] { "-u" }).Valid);
+            Assert.False(CommandLineArguments.ProcessCommandLineArguments(new[] { "-x", "1" }).Valid);
+        }
     }
 }

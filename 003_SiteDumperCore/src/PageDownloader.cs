@@ -132,10 +132,10 @@ namespace SiteDumperCore
                 if (page.Referrer != null)
                     enhancedWebClient.Referer = page.Referrer.Url.AbsoluteUri;
 
-                // Cookies are sent as one "name=value; name=value" string built by
-                // GetCookieString.
+                // Cookies are sent as one "name=value; name=value" string: the page's own, built by
+                // GetCookieString, else the project's Cookies.
                 if (projectSettings != null && projectSettings.SetCookies)
-                    enhancedWebClient.SetCookiesFromClientString(GetCookieString(page.Cookies));
+                    enhancedWebClient.SetCookiesFromClientString(page.Cookies != null ? GetCookieString(page.Cookies) : projectSettings.Cookies);
 
                 if (projectSettings != null && projectSettings.SetProxy)
                     enhancedWebClient.SetProxy(projectSettings.ProxyHost,
