@@ -24,6 +24,12 @@ namespace Tests
         public string RequiredLogin;
         /// <summary>The Cookie header of the last request.</summary>
         public string LastCookie;
+        /// <summary>The method, headers and body of the last request.</summary>
+        public string LastMethod;
+        public System.Collections.Specialized.NameValueCollection LastHeaders;
+        public byte[] LastBody;
+        /// <summary>When set, answers carry Accept-Ranges: bytes and "Range: bytes=N-" gets the page from byte N (206).</summary>
+        public bool AcceptRanges;
 
         public LocalSite()
         {
@@ -79,6 +85,11 @@ namespace Tests
                     Requests.Add(context.Request.Url.Host + context.Request.Url.PathAndQuery);
                     found = pages.TryGetValue(context.Request.Url.PathAndQuery, out page);
                     LastCookie = context.Request.Headers["Cookie"];
+                    LastMethod = context.Request.HttpMethod;
+                    LastHeaders = context.Request.Headers;
+                    var body = new System.IO.MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    LastBody = body.ToArray();
                 }
                 if (RequiredLogin != null && context.Request.Headers["Authorization"] != "Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes(RequiredLogin)))
                 {
@@ -93,7 +104,21 @@ namespace Tests
                     {
                         context.Response.ContentType = page.Key;
                         if (SetCookie != null) context.Response.Headers.Add("Set-Cookie", SetCookie);
-                        if (context.Request.HttpMethod != "HEAD") context.Response.OutputStream.Write(page.Value, 0, page.Value.Length);
+                        byte[] content = page.Value;
+                        string range = context.Request.Headers["Range"];
+                        if (AcceptRanges)
+                        {
+                            context.Response.AddHeader("Accept-Ranges", "bytes");
+                            if (range != null && range.StartsWith("bytes=") && range.EndsWith("-"))
+                            {
+                                int from = int.Parse(range.Substring(6, range.Length - 7));
+                                content = new byte[page.Value.Length - from];
+                                Array.Copy(page.Value, from, content, 0, content.Length);
+                                context.Response.StatusCode = 206;
+                                context.Response.AddHeader("Content-Range", "bytes " + from + "-" + (page.Value.Length - 1) + "/" + page.Value.Length);
+                            }
+                        }
+                        if (context.Request.HttpMethod != "HEAD") context.Response.OutputStream.Write(content, 0, content.Length);
                     }
                     else
                     {
@@ -110,6 +135,49 @@ namespace Tests
         public void Dispose()
         {
             listener.Close();
+        }
+    }
+
+    /// <summary>
+    /// A proxy stand-in on a free loopback port: it forwards nothing, records the request line of each
+    /// request (e.g. "GET http://host/page HTTP/1.1") and answers every one with Body.
+    /// </summary>
+    public class LocalProxy : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly List<string> RequestLines = new List<string>();
+        public readonly int Port;
+        public string Body = "via proxy";
+
+        public LocalProxy()
+        {
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                    using (TcpClient connection = listener.AcceptTcpClient())
+                    {
+                        System.IO.StreamReader reader = new System.IO.StreamReader(connection.GetStream());
+                        lock (RequestLines) RequestLines.Add(reader.ReadLine());
+                        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.ASCII.GetByteCount(Body) + "\r\nConnection: close\r\n\r\n" + Body);
+                        connection.GetStream().Write(answer, 0, answer.Length);
+                    }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
         }
     }
 }
