@@ -48,13 +48,13 @@ namespace SitemapGenerator
 
             maintenanceRules.DoubleClick += maintenanceRules_DoubleClick;
 
-            changeFrequency.Items.Add(SiteMapChangeFrequency.always);
-            changeFrequency.Items.Add(SiteMapChangeFrequency.daily);
-            changeFrequency.Items.Add(SiteMapChangeFrequency.hourly);
-            changeFrequency.Items.Add(SiteMapChangeFrequency.monthly);
-            changeFrequency.Items.Add(SiteMapChangeFrequency.never);
-            changeFrequency.Items.Add(SiteMapChangeFrequency.weekly);
-            changeFrequency.Items.Add(SiteMapChangeFrequency.yearly);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Always);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Daily);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Hourly);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Monthly);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Never);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Weekly);
+            changeFrequency.Items.Add(SiteMapChangeFrequency.Yearly);
 
             anythingChanged = false;
 
@@ -149,7 +149,7 @@ namespace SitemapGenerator
                 SaveRequest();
             }
 
-            if (setDefaultChangeFrequency.Checked && siteMapRequest.ChangeFrequency == SiteMapChangeFrequency.none)
+            if (setDefaultChangeFrequency.Checked && siteMapRequest.ChangeFrequency == SiteMapChangeFrequency.Undefined)
             {
                 MessageBox.Show("Please set the default change frequency.");
                 return;
@@ -269,7 +269,7 @@ namespace SitemapGenerator
             }
             targetUrl.Text = siteMapRequest.TargetRootUrl;
             sitemapPath.Text = siteMapRequest.SiteMapFilePath;
-            if (siteMapRequest.ChangeFrequencySet && siteMapRequest.ChangeFrequency != SiteMapChangeFrequency.none)
+            if (siteMapRequest.ChangeFrequencySet && siteMapRequest.ChangeFrequency != SiteMapChangeFrequency.Undefined)
             {
                 setDefaultChangeFrequency.Checked = true;
                 changeFrequency.SelectedItem = siteMapRequest.ChangeFrequency;

@@ -587,27 +587,27 @@ namespace SitemapGenerator
         public static void AddComboBoxItems(ComboBox url, ComboBox pageDepth, ComboBox contentType, ComboBox referrer)
         {
             url.Items.Clear();
-            url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.StartsWith, "Starts with"));
-            url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.EndsWith, "Ends with"));
+            url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.Starts, "Starts with"));
+            url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.Ends, "Ends with"));
             url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.Contains, "Contains"));
-            url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.MatchesRegularExpression, "Matches reg exp"));
+            url.Items.Add(new UrlMatchTypeListItem(SiteMapGeneratorRuleTarget.UrlMatchTypeEnum.RegularExpression, "Matches reg exp"));
 
             pageDepth.Items.Clear();            
-            pageDepth.Items.Add(new PageDepthMatchTypeListItem(SiteMapGeneratorRuleTarget.PageDepthMatchTypeEnum.Is, "Is"));
+            pageDepth.Items.Add(new PageDepthMatchTypeListItem(SiteMapGeneratorRuleTarget.PageDepthMatchTypeEnum.Equals, "Is"));
             pageDepth.Items.Add(new PageDepthMatchTypeListItem(SiteMapGeneratorRuleTarget.PageDepthMatchTypeEnum.HigherThan, "Is higher than"));
             pageDepth.Items.Add(new PageDepthMatchTypeListItem(SiteMapGeneratorRuleTarget.PageDepthMatchTypeEnum.LowerThan, "Is lower than"));
 
             contentType.Items.Clear();
-            contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.StartsWith, "Starts with"));
-            contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.EndsWith, "Ends with"));
+            contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.Starts, "Starts with"));
+            contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.Ends, "Ends with"));
             contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.Contains, "Contains"));
-            contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.MatchesRegularExpression, "Matches reg exp"));
+            contentType.Items.Add(new ContentTypeMatchTypeListItem(SiteMapGeneratorRuleTarget.ContentTypeMatchTypeEnum.RegularExpression, "Matches reg exp"));
 
             referrer.Items.Clear();
-            referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.StartsWith, "Starts with"));
-            referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.EndsWith, "Ends with"));
+            referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.Starts, "Starts with"));
+            referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.Ends, "Ends with"));
             referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.Contains, "Contains"));
-            referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.MatchesRegularExpression, "Matches reg exp"));
+            referrer.Items.Add(new ReferrerMatchTypeListItem(SiteMapGeneratorRuleTarget.ReferrerMatchTypeEnum.RegularExpression, "Matches reg exp"));
         }
 
         void pageDepthDefined_CheckedChanged(object sender, EventArgs e)

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace SitemapGenerator
+{
+    public partial class SaveChangesPrompt : Form
+    {
+        public SaveChangesPrompt()
+        {
+            InitializeComponent();
+        }
+    }
+}
