@@ -151,6 +151,26 @@ namespace Tests
             Assert.Null(ShiftyLicenseGenerator.DecodeKey("0000-1111-IIII-OOOO-abcd-efgh-!?*#"));
         }
 
+        [Fact]
+        public void RegisterRefusesAKeyThatDoesNotDecode()
+        {
+            string stored = Settings.Default.LicenseKey;
+            int calls = fixture.Stub.Received.Count(c => c.Operation == "Validate" || c.Operation == "Register");
+            List<string> shown = new List<string>();
+            using (Register form = new Register())
+            {
+                form.showMessage = shown.Add;
+                form.Show();
+                form.licenseKeyTextBox.Text = "NOT-A-KEY";
+                form.registerButton.PerformClick();
+                Assert.True(form.Visible);
+            }
+
+            Assert.Equal(new[] { "This is not a valid license key." }, shown);
+            Assert.Equal(calls, fixture.Stub.Received.Count(c => c.Operation == "Validate" || c.Operation == "Register"));
+            Assert.Equal(stored, Settings.Default.LicenseKey);
+        }
+
         private ReceivedCall WaitFor(string operation, string field, string value)
         {
             for (int i = 0; i < 100; i++)

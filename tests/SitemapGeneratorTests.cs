@@ -15,7 +15,10 @@ namespace Tests
     /// Drives the sitemap generator's main form through its controls and menus, on a UI thread of its own.
     /// A timer answers the modal windows the form opens, as a user would. The forms are disposed, not
     /// closed: closing would ask to save and show the unlicensed feedback window.
+    /// In the "ServiceStub" collection so that no other test makes windows at the same time: Mono's X11
+    /// driver and fontconfig crash the test host when two threads make windows at once.
     /// </summary>
+    [Collection("ServiceStub")]
     public class SitemapGeneratorTests
     {
         private static readonly string[] LibraryRules = { "Exclude binaries", "Remove session ID from URLs" };
@@ -147,6 +150,239 @@ namespace Tests
                 Assert.Contains("<loc>" + site.Url + "a.htm</loc>", xml);
                 Assert.DoesNotContain("setup.exe", xml);
             }
+        }
+
+        [Fact]
+        public void EditingFillsTheTargetUrlAndMarksTheTitleUntilSaved()
+        {
+            string file = Path.Combine(NewFolder(), "site.request");
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    form.ActiveControl = Get<TextBox>(form, "startUrls");
+                    Get<TextBox>(form, "startUrls").Text = "http://localhost/a/\nhttp://localhost/b/";
+                    form.ActiveControl = Get<TextBox>(form, "sitemapPath");
+                    Assert.Equal("http://localhost/a/", Get<TextBox>(form, "targetUrl").Text);
+                    Assert.Equal("Sitemap generator - New*", form.Text);
+
+                    Request(form).SetRequestFilePath(file);
+                    Menu(form, "fileToolStripMenuItem", "saveToolStripMenuItem").PerformClick();
+                    Assert.Equal("Sitemap generator - site.request", form.Text);
+                }
+            });
+        }
+
+        [Fact]
+        public void OpeningABrokenRequestFileSaysItCannotBeLoaded()
+        {
+            string file = Path.Combine(NewFolder(), "broken.request");
+            File.WriteAllText(file, "<SiteMapRequest><StartUrl>");
+            string said = null;
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    ChooseFile(file);
+                    When("MessageBoxForm", f => true, box =>
+                    {
+                        said = BoxText(box);
+                        box.Close();
+                    });
+                    Menu(form, "fileToolStripMenuItem", "openToolStripMenuItem").PerformClick();
+                    Assert.Equal("Sitemap generator - New", form.Text);
+                    Assert.Equal(LibraryRules, Rules(form));
+                }
+            });
+            Assert.Equal("Unable to load the site map request file.", said);
+        }
+
+        [Fact]
+        public void NewAndCloseAskToSaveUnsavedChangesFirst()
+        {
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    Get<TextBox>(form, "startUrls").Text = "http://localhost/";
+                    When("MessageBoxForm", f => true, box => Answer(box, "Cancel"));
+                    Menu(form, "fileToolStripMenuItem", "newToolStripMenuItem").PerformClick();
+                    Assert.Equal("http://localhost/", Get<TextBox>(form, "startUrls").Text);
+                    Assert.Equal("Sitemap generator - New*", form.Text);
+
+                    When("MessageBoxForm", f => true, box => Answer(box, "No"));
+                    Menu(form, "fileToolStripMenuItem", "closeToolStripMenuItem").PerformClick();
+                    Assert.Equal("", Get<TextBox>(form, "startUrls").Text);
+                    Assert.Equal("Sitemap generator - New", form.Text);
+                }
+            });
+        }
+
+        [Fact]
+        public void MaintenanceRulesAreEditedAndRemoved()
+        {
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    ListBox list = Get<ListBox>(form, "maintenanceRules");
+                    list.SelectedIndex = 0;
+                    When("RuleEditor", f => true, editor =>
+                    {
+                        Get<TextBox>(editor, "ruleName").Text = "Exclude programs";
+                        Get<Button>(editor, "saveChanges").PerformClick();
+                    });
+                    Get<Button>(form, "editMaintenanceRule").PerformClick();
+                    Assert.Equal(new[] { "Exclude programs", LibraryRules[1] }, Rules(form));
+
+                    list.SelectedIndex = 1;
+                    When("RuleEditor", f => true, editor =>
+                    {
+                        Get<TextBox>(editor, "queryStringToRemove").Text = "sid";
+                        Get<Button>(editor, "saveChanges").PerformClick();
+                    });
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                    Assert.Equal("sid", Request(form).SiteMapGeneratorRules[1].QueryStringsToRemove);
+
+                    list.SelectedIndex = 0;
+                    Get<Button>(form, "deleteMaintenanceRule").PerformClick();
+                    Assert.Equal(new[] { LibraryRules[1] }, Rules(form));
+                    Assert.EndsWith("*", form.Text);
+                }
+            });
+        }
+
+        [Fact]
+        public void RuleEditorLoadsALibraryRuleAndTakesMoreTargets()
+        {
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    When("RuleEditor", f => true, editor =>
+                    {
+                        When("LoadFromRuleLibrary", f => true, library =>
+                        {
+                            Get<ListBox>(library, "rules").SelectedIndex = 0;
+                            Get<Button>(library, "ok").PerformClick();
+                        });
+                        Get<Button>(editor, "loadFromLibrary").PerformClick();
+                        Assert.Equal("Exclude binaries", Get<TextBox>(editor, "ruleName").Text);
+                        Assert.True(Get<CheckBox>(editor, "setExclude").Checked);
+
+                        When("AdvancedRuleTargetting", f => true, targets =>
+                        {
+                            Get<Button>(targets, "addTarget").PerformClick();
+                            Get<CheckBox>(targets, "urlDefined2").Checked = true;
+                            Get<ComboBox>(targets, "urlMatchType2").SelectedIndex = 2;
+                            Get<TextBox>(targets, "urlTarget2").Text = "/print/";
+                            Get<Button>(targets, "saveChanges").PerformClick();
+                        });
+                        Get<Button>(editor, "moreTargets").PerformClick();
+                        Assert.Equal("This rule has 2 targets.", Get<Label>(editor, "moreTargetsLabel").Text);
+                        Get<TextBox>(editor, "ruleName").Text = "Exclude binaries and prints";
+                        Get<Button>(editor, "saveChanges").PerformClick();
+                    });
+                    Get<Button>(form, "addMaintenanceRule").PerformClick();
+
+                    Assert.Equal(LibraryRules.Concat(new[] { "Exclude binaries and prints" }), Rules(form));
+                    SiteDumperCore.PostDumpSteps.SiteMapGeneratorRuleTarget[] added = Request(form).SiteMapGeneratorRules.Last().Targets;
+                    Assert.Equal(2, added.Length);
+                    Assert.StartsWith("(?i)", added[0].UrlTarget);
+                    Assert.Equal("/print/", added[1].UrlTarget);
+                }
+            });
+        }
+
+        [Fact]
+        public void ExitWithUnsavedChangesAsksOnceAndShowsFeedbackOnTheWayOut()
+        {
+            int prompts = 0;
+            bool quittingFeedback = false;
+            bool closed = false;
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    Get<TextBox>(form, "startUrls").Text = "http://localhost/";
+                    When("SaveChangesPrompt", f => true, prompt =>
+                    {
+                        prompts++;
+                        Get<Button>(prompt, "cancel").PerformClick();
+                    });
+                    Get<Button>(form, "exit").PerformClick();
+                    Assert.True(form.Visible && !form.IsDisposed);
+
+                    When("MessageBoxForm", f => true, box =>
+                    {
+                        prompts++;
+                        When("SaveChangesPrompt", f => true, prompt =>
+                        {
+                            prompts++;
+                            Get<Button>(prompt, "no").PerformClick();
+                        });
+                        Answer(box, "No");
+                    });
+                    When("FeedbackForm", f => f.Modal, feedback =>
+                    {
+                        quittingFeedback = ((RenreNia.DeveloperKitClient.FeedbackForm)feedback).Quitting;
+                        feedback.Close();
+                    });
+                    Menu(form, "fileToolStripMenuItem", "exitToolStripMenuItem").PerformClick();
+                    closed = form.IsDisposed;
+                }
+            });
+            Assert.Equal(2, prompts);
+            Assert.True(quittingFeedback);
+            Assert.True(closed);
+        }
+
+        [Fact]
+        public void AboutOpensFromTheHelpMenu()
+        {
+            bool shown = false;
+            RunUi(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    When("About", f => true, about =>
+                    {
+                        shown = about.Visible;
+                        Get<Button>(about, "ok").PerformClick();
+                    });
+                    Menu(form, "helpToolStripMenuItem", "aboutToolStripMenuItem").PerformClick();
+                }
+            });
+            Assert.True(shown);
+        }
+
+        /// <summary>Answers the next file dialog with the given file, as a user typing its path would.</summary>
+        private static void ChooseFile(string file)
+        {
+            When("DialogForm", f => f.Visible, form =>
+            {
+                object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = file;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+            });
+        }
+
+        /// <summary>The text of a message box (Mono draws it instead of using a label).</summary>
+        private static string BoxText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        }
+
+        private static void Answer(Form box, string button)
+        {
+            box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == button).PerformClick();
         }
 
         private static void FillTarget(Form editor, string name)

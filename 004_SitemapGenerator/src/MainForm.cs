@@ -362,6 +362,10 @@ namespace SitemapGenerator
                 {
                     SaveRequest();
                 }
+                else
+                {
+                    anythingChanged = false;
+                }
             }
             Close();
         }
