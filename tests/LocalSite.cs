@@ -161,14 +161,33 @@ namespace Tests
             try
             {
                 while (true)
-                    using (TcpClient connection = listener.AcceptTcpClient())
+                {
+                    TcpClient connection = listener.AcceptTcpClient();
+                    new Thread(() => Answer(connection)) { IsBackground = true }.Start();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>Answers each request of one kept-alive connection until the client closes it.</summary>
+        private void Answer(TcpClient connection)
+        {
+            try
+            {
+                using (connection)
+                {
+                    System.IO.StreamReader reader = new System.IO.StreamReader(connection.GetStream());
+                    string requestLine;
+                    while ((requestLine = reader.ReadLine()) != null)
                     {
-                        System.IO.StreamReader reader = new System.IO.StreamReader(connection.GetStream());
-                        lock (RequestLines) RequestLines.Add(reader.ReadLine());
+                        lock (RequestLines) RequestLines.Add(requestLine);
                         while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.ASCII.GetByteCount(Body) + "\r\nConnection: close\r\n\r\n" + Body);
+                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.ASCII.GetByteCount(Body) + "\r\n\r\n" + Body);
                         connection.GetStream().Write(answer, 0, answer.Length);
                     }
+                }
             }
             catch (Exception)
             {
