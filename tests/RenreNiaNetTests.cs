@@ -3,6 +3,9 @@ using System.IO;
 using System.Linq;
 using RenreNia.Net;
 using RenreNia.Net.HtmlParserEngine;
+using SiteDumperCore;
+using SiteDumperCore.HtmlParserEngine;
+using SiteDumperCore.PageRenameRules;
 using Xunit;
 
 namespace Tests
@@ -90,6 +93,23 @@ namespace Tests
             Assert.Equal("1 > 0", image.GetAttribute("alt"));
             Assert.True(tokens.Single(t => t.TokenString.Contains("x.html")).IsComment());
             Assert.Equal(string.Empty, tokens[1].GetAttribute("p"));
+        }
+    
+        [Fact]
+        public void ParserFindsAbsoluteLinksAndRewritesThemToTheSavedFiles()
+        {
+            string page = "<meta http-equiv=\"refresh\" content=\"5; url=/next.php?a=1\"><!-- <a href=\"old.htm\"> -->"
+                + "<a href=\"sub/a.htm\">a</a><a href='../up/'>up</a><img src=\"http://example.com/img/x.gif\"><a href=\"http://other.com/y.htm\">y</a>";
+            Uri url = new Uri("http://example.com/docs/index.htm");
+            HtmlParser parser = new HtmlParser();
+
+            Assert.Equal(new[] { "http://example.com/next.php?a=1", "http://example.com/docs/sub/a.htm", "http://example.com/up/",
+                "http://example.com/img/x.gif", "http://other.com/y.htm" }, parser.ParseForLinks(page, url));
+
+            PageRenameRuleCollection rules = new PageRenameRuleCollection(new PageRenameRule[] { new IndexPageName("index.html"), new ChangeExtension(".htm", ".html") });
+            Assert.Equal("<meta http-equiv=\"refresh\" content=\"5; url=../next.php?a=1\"><!-- <a href=\"old.htm\"> -->"
+                + "<a href=\"sub/a.html\">a</a><a href='../up/index.html'>up</a><img src=\"../img/x.gif\"><a href=\"http://other.com/y.htm\">y</a>",
+                parser.UpdatePageLinksWithRelativeLinks(page, url, UrlComparisonType.ExactDomain, rules));
         }
     }
 }
