@@ -51,13 +51,10 @@ namespace SiteDumperCore.Settings
 
         /// <summary>
         /// The two TimeSpan fields are written to XML through the long Ticks properties further
-        /// down. The XmlIgnore here has no effect, because XmlSerializer writes only public
-        /// members.
+        /// down; their TimeSpan properties are not written.
         /// </summary>
-        [XmlIgnore]
         private TimeSpan minimumSleepBetweenRetries = new TimeSpan(0, 0, 1);
 
-        [XmlIgnore]
         private TimeSpan minimumTimeBetweenAutoSaves = new TimeSpan(0, 5, 0);
 
         private bool setCookies;
@@ -267,6 +264,7 @@ namespace SiteDumperCore.Settings
             set { this.minimumSleepBetweenRetries = new TimeSpan(value); }
         }
 
+        [XmlIgnore]
         public TimeSpan MinimumSleepBetweenRetries
         {
             get { return this.minimumSleepBetweenRetries; }
@@ -282,6 +280,7 @@ namespace SiteDumperCore.Settings
             set { this.minimumTimeBetweenAutoSaves = new TimeSpan(value); }
         }
 
+        [XmlIgnore]
         public TimeSpan MinimumTimeBetweenAutoSaves
         {
             get { return this.minimumTimeBetweenAutoSaves; }
