@@ -235,6 +235,7 @@ namespace SiteDumperCore
                 pageCount++;
                 filePath = Path.Combine(
                     TargetDirectory, 
+                    Path.GetDirectoryName(LocalFileName),
                     Path.GetFileNameWithoutExtension(LocalFileName) + 
                         pageCount.ToString() + Path.GetExtension(LocalFileName));
             }
