@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 
 namespace RenreNia.Net.HtmlParserEngine
 {
     /// <summary>
     /// A token that holds a link, with the link made absolute and made relative to the file the
-    /// current page is saved in (host folder, then the server path with its query string).
+    /// current page is saved in (host folder, then the server path with its query string and
+    /// fragment). The attribute's HTML entities are decoded before the link is made absolute.
     /// </summary>
     public class HtmlTokenWithLink : HtmlToken
     {
@@ -18,7 +20,7 @@ namespace RenreNia.Net.HtmlParserEngine
         {
             this.link = link;
             Uri absoluteUri;
-            if (!Uri.TryCreate(currentPageUrl, link, out absoluteUri))
+            if (!Uri.TryCreate(currentPageUrl, WebUtility.HtmlDecode(link), out absoluteUri))
             {
                 this.absoluteLink = link;
                 this.relativeLink = link;
@@ -63,8 +65,8 @@ namespace RenreNia.Net.HtmlParserEngine
 
             string result = string.Empty;
             for (int i = common; i < currentFolder.Count; i++) result += "../";
-            result += string.Join("/", targetPath, common, targetPath.Length - common) + target.Query;
-            if (result.Length == 0 || result.StartsWith("?")) result = "./" + result;
+            result += string.Join("/", targetPath, common, targetPath.Length - common) + target.Query + target.Fragment;
+            if (result.Length == 0 || result.StartsWith("?") || result.StartsWith("#")) result = "./" + result;
             return result;
         }
     }

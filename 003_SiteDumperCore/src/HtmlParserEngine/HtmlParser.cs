@@ -94,7 +94,9 @@ namespace SiteDumperCore.HtmlParserEngine
             {
                 if (item.Link != null && item.Link != string.Empty && IsTargetUrl(currentPageUrl, item.Link, urlComparisonType))
                 {
-                    string newTokenString = item.TokenString.Replace(item.Link, pageRenameRules.PageRename(item.RelativeLink));
+                    string[] linkAndFragment = item.RelativeLink.Split(new char[] { '#' }, 2);
+                    string newLink = pageRenameRules.PageRename(linkAndFragment[0]) + (linkAndFragment.Length > 1 ? "#" + linkAndFragment[1] : string.Empty);
+                    string newTokenString = item.TokenString.Replace(item.Link, newLink);
                     result = result + pageData.Substring(position, item.TokenStartInPage - position) + newTokenString;
                     position = item.TokenEndInPage + 1;
                 }
