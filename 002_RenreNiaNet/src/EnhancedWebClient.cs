@@ -509,12 +509,12 @@ namespace RenreNia.Net
             for (int i = 0; i < webClient.ResponseHeaders.Count; i++)
             {
                 headerName = webClient.ResponseHeaders.Keys[i];
-                if (headerName == "Set-Cookie")
+                if (string.Compare(headerName, "Set-Cookie", true) == 0)
                 {
                     string cookieValue = webClient.ResponseHeaders[i];
                     this.AddCookiesFromServerResponseString(cookieValue, this.cookiesSetByServerList);
                 }
-                if (headerName == "Content-Type")
+                if (string.Compare(headerName, "Content-Type", true) == 0)
                 {
                     this.contentType = webClient.ResponseHeaders[i];
                 }
@@ -527,7 +527,7 @@ namespace RenreNia.Net
             for (int i = 0; i < webResponse.Headers.Count; i++)
             {
                 headerName = webResponse.Headers.Keys[i];
-                if (headerName == "Set-Cookie")
+                if (string.Compare(headerName, "Set-Cookie", true) == 0)
                 {
                     string cookieValue = webResponse.Headers[i];
                     this.AddCookiesFromServerResponseString(cookieValue, this.cookiesSetByServerList);
