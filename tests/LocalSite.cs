@@ -148,6 +148,8 @@ namespace Tests
         public readonly List<string> RequestLines = new List<string>();
         public readonly int Port;
         public string Body = "via proxy";
+        /// <summary>Header lines, each ending "\r\n", added to every answer.</summary>
+        public string Headers = string.Empty;
 
         public LocalProxy()
         {
@@ -184,7 +186,7 @@ namespace Tests
                     {
                         lock (RequestLines) RequestLines.Add(requestLine);
                         while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.ASCII.GetByteCount(Body) + "\r\n\r\n" + Body);
+                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\n" + Headers + "Content-Length: " + Encoding.ASCII.GetByteCount(Body) + "\r\n\r\n" + Body);
                         connection.GetStream().Write(answer, 0, answer.Length);
                     }
                 }

@@ -41,6 +41,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ResponseHeaderNamesAreReadInAnyCase()
+        {
+            using (LocalProxy server = new LocalProxy())
+            {
+                server.Headers = "Content-type: text/html\r\nset-cookie: a=1\r\n";
+                EnhancedWebClient client = new EnhancedWebClient();
+
+                client.DownloadDataOriginal("http://127.0.0.1:" + server.Port + "/");
+                Assert.Equal("text/html", client.ContentType);
+                server.Headers = "set-cookie: b=2\r\n";
+                client.DownloadFile("http://127.0.0.1:" + server.Port + "/", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "f"));
+
+                HttpCookieAssert(client, "a", "1");
+                HttpCookieAssert(client, "b", "2");
+            }
+        }
+
+        [Fact]
         public void ProgressHandlerThatSetsCancelDownloadStopsTheDownload()
         {
             using (LocalSite site = new LocalSite())
@@ -109,6 +127,19 @@ namespace Tests
             PageRenameRuleCollection rules = new PageRenameRuleCollection(new PageRenameRule[] { new IndexPageName("index.html"), new ChangeExtension(".htm", ".html") });
             Assert.Equal("<meta http-equiv=\"refresh\" content=\"5; url=../next.php?a=1\"><!-- <a href=\"old.htm\"> -->"
                 + "<a href=\"sub/a.html\">a</a><a href='../up/index.html'>up</a><img src=\"../img/x.gif\"><a href=\"http://other.com/y.htm\">y</a>",
+                parser.UpdatePageLinksWithRelativeLinks(page, url, UrlComparisonType.ExactDomain, rules));
+        }
+
+        [Fact]
+        public void RewrittenLinksKeepTheirFragmentAndAreDecodedFirst()
+        {
+            string page = "<a href=\"#s2\">s</a><a href=\"page.htm#frag\">p</a><a href=\"list.html?id=3&amp;x=y\">l</a>";
+            Uri url = new Uri("http://example.com/docs/");
+            HtmlParser parser = new HtmlParser();
+            PageRenameRuleCollection rules = new PageRenameRuleCollection(new PageRenameRule[] { new IndexPageName("index.html"), new ChangeExtension(".htm", ".html"), new SquishQueryStringIntoName() });
+
+            Assert.Equal("http://example.com/docs/list.html?id=3&x=y", parser.ParseForLinks(page, url)[2]);
+            Assert.Equal("<a href=\"./index.html#s2\">s</a><a href=\"page.html#frag\">p</a><a href=\"list_id3_xy.html\">l</a>",
                 parser.UpdatePageLinksWithRelativeLinks(page, url, UrlComparisonType.ExactDomain, rules));
         }
     }

@@ -105,6 +105,33 @@ namespace Tests
             Assert.Equal("a b c", loaded.PageCleanupRules[1].PageCleanup("a \n\t b   c"));
         }
 
+        [Fact]
+        public void ProjectSettingsKeepTheirIntervalsThroughXml()
+        {
+            ProjectSettings settings = new ProjectSettings();
+            settings.MinimumSleepBetweenRetries = TimeSpan.FromMilliseconds(250);
+            settings.MinimumTimeBetweenAutoSaves = TimeSpan.FromSeconds(42);
+            string file = Path.GetTempFileName();
+
+            settings.Serialize(file);
+            ProjectSettings loaded = ProjectSettings.Deserialize(file);
+
+            Assert.Equal(TimeSpan.FromMilliseconds(250), loaded.MinimumSleepBetweenRetries);
+            Assert.Equal(TimeSpan.FromSeconds(42), loaded.MinimumTimeBetweenAutoSaves);
+        }
+
+        [Fact]
+        public void PageWhoseFileNameIsTakenGetsANumberedNameInItsOwnFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(Path.Combine(folder, "localhost"));
+            File.WriteAllText(Path.Combine(folder, "localhost", "index.html"), string.Empty);
+
+            Page page = new Page(new Uri("http://localhost/index.html"), new PageRenameRuleCollection(), null, folder);
+
+            Assert.Equal(Path.Combine(folder, "localhost", "index1.html"), page.LocalFilePath);
+        }
+
         private static WebAlbum AlbumFor(LocalSite site, string page)
         {
             site.Add("/album", "text/html", page);
