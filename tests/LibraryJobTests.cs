@@ -381,10 +381,34 @@ namespace Tests
                 client.DownloadFile(site.Url + "file.bin", target, false);
                 Assert.Equal(content, File.ReadAllBytes(target));
 
+                client.DownloadFile(site.Url + "file.bin", target);
+                Assert.Equal(content, File.ReadAllBytes(target));
+
                 site.AcceptRanges = false;
                 File.WriteAllText(target, "PARTIAL");
                 client.DownloadFile(site.Url + "file.bin", target);
                 Assert.Equal(content, File.ReadAllBytes(target));
+
+                // With the cache on, a download without resume that is cancelled is not cached.
+                var cache = (System.Configuration.SettingsBase)typeof(EnhancedWebClient).Assembly
+                    .GetType("RenreNia.Net.Properties.Settings").GetProperty("Default").GetValue(null);
+                cache["CacheFolder"] = NewFolder();
+                cache["CacheEnabled"] = true;
+                try
+                {
+                    int cancelAt = 0;
+                    client.DownloadProgress += (sender, e) => e.CancelDownload = cancelAt >= 0 && e.BytesDownloaded >= cancelAt;
+                    client.DownloadFile(site.Url + "file.bin", Path.Combine(NewFolder(), "never.bin"), false);
+                    cancelAt = 1;
+                    client.DownloadFile(site.Url + "file.bin", target, false);
+                    cancelAt = -1;
+                    client.DownloadFile(site.Url + "file.bin", target, false);
+                    Assert.Equal(content, File.ReadAllBytes(target));
+                }
+                finally
+                {
+                    cache["CacheEnabled"] = false;
+                }
             }
         }
 
@@ -394,6 +418,7 @@ namespace Tests
             using (LocalSite site = new LocalSite())
             {
                 site.Add("/page", "text/plain", "\uFEFFhello");
+                site.Add("/utf8", "text/plain", "\uFEFFh\u00e9llo \u65e5");
                 site.SetCookie = "server=1";
                 site.RequiredLogin = "user:secret";
                 EnhancedWebClient client = new EnhancedWebClient();
@@ -403,6 +428,8 @@ namespace Tests
 
                 Assert.Equal("hello", client.DownloadStringOriginal(site.Url + "page"));
                 Assert.Equal(new[] { "a=1; b=2", "text/plain", "1" }, new[] { site.LastCookie, client.ContentType, client.CookiesSetByServer.Single().Value });
+                Assert.Equal("h\u00e9llo \u65e5", client.DownloadStringOriginal(site.Url + "utf8"));
+                Assert.EndsWith("h\u00e9llo \u65e5", client.DownloadStringOriginal(new Uri(site.Url + "utf8")));
                 int requests = site.Requests.Count;
                 Assert.Equal(Encoding.UTF8.GetBytes("\uFEFFhello"), client.DownloadDataOriginal(new Uri(site.Url + "page")));
                 Assert.True(site.Requests.Count > requests, "the cache is off by default, so the server is asked again");

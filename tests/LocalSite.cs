@@ -28,7 +28,7 @@ namespace Tests
         public string LastMethod;
         public System.Collections.Specialized.NameValueCollection LastHeaders;
         public byte[] LastBody;
-        /// <summary>When set, answers carry Accept-Ranges: bytes and "Range: bytes=N-" gets the page from byte N (206).</summary>
+        /// <summary>When set, answers carry Accept-Ranges: bytes and "Range: bytes=N-" gets the page from byte N (206), or 416 from its end on.</summary>
         public bool AcceptRanges;
 
         public LocalSite()
@@ -112,12 +112,19 @@ namespace Tests
                             if (range != null && range.StartsWith("bytes=") && range.EndsWith("-"))
                             {
                                 int from = int.Parse(range.Substring(6, range.Length - 7));
+                                if (from >= page.Value.Length)
+                                {
+                                    context.Response.StatusCode = 416;
+                                    context.Response.Close();
+                                    continue;
+                                }
                                 content = new byte[page.Value.Length - from];
                                 Array.Copy(page.Value, from, content, 0, content.Length);
                                 context.Response.StatusCode = 206;
                                 context.Response.AddHeader("Content-Range", "bytes " + from + "-" + (page.Value.Length - 1) + "/" + page.Value.Length);
                             }
                         }
+                        context.Response.ContentLength64 = content.Length;
                         if (context.Request.HttpMethod != "HEAD") context.Response.OutputStream.Write(content, 0, content.Length);
                     }
                     else

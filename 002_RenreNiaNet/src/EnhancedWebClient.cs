@@ -6,6 +6,7 @@ using System.Web;
 using System.IO;
 using System.Threading;
 using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
 
 namespace RenreNia.Net
 {
@@ -407,10 +408,11 @@ namespace RenreNia.Net
 
                     Directory.CreateDirectory(Path.GetDirectoryName(targetFile));
 
-                    if (resumeIsSupported && resume != false && File.Exists(targetFile))
+                    if (resumeIsSupported && resume != false && File.Exists(targetFile)
+                        && (contentLength < 0 || new FileInfo(targetFile).Length < contentLength))
                     {
                         fileStream = new FileStream(targetFile, FileMode.Append, FileAccess.Write, FileShare.None);
-                        req.AddRange((int)fileStream.Length);
+                        req.AddRange(fileStream.Length);
                         totalBytesReceived = fileStream.Length;
                     }
                     else
@@ -443,7 +445,7 @@ namespace RenreNia.Net
                 this.OnTerminated(null);
             }
 
-            if (!resume) SaveFileToCache(pageAddress, targetFile);
+            if (!resume && !downloadCancelled) SaveFileToCache(pageAddress, targetFile);
         }
 
         private void PrepareWebRequest(HttpWebRequest webRequest)
@@ -579,7 +581,7 @@ namespace RenreNia.Net
 
         public string DownloadStringOriginal(Uri address)
         {
-            return Encoding.ASCII.GetString(this.DownloadDataOriginal(address));
+            return Encoding.UTF8.GetString(this.DownloadDataOriginal(address));
         }
 
         public string DownloadStringOriginal(string address)
@@ -593,7 +595,7 @@ namespace RenreNia.Net
                     startIndex = 3; //prefix indicating something other than strict ascii data, we will strip this off
                 }
             }
-            return Encoding.ASCII.GetString(data, startIndex, (data.Length - startIndex));
+            return Encoding.UTF8.GetString(data, startIndex, (data.Length - startIndex));
         }
 
         public void DownloadFileOriginal(Uri address, string fileName)
@@ -690,6 +692,7 @@ namespace RenreNia.Net
             return sb.ToString();
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void StartCachePurgingThread()
         {
             if (cachePurgeThread == null)
