@@ -139,6 +139,15 @@ namespace Tests
                         Get<TextBox>(form, "startUrls").Text = site.Url;
                         Get<TextBox>(form, "targetUrl").Text = site.Url;
                         Get<TextBox>(form, "sitemapPath").Text = sitemap;
+                        string said = null;
+                        When("MessageBoxForm", f => true, box =>
+                        {
+                            said = BoxText(box);
+                            box.Close();
+                        });
+                        CancelFileDialog();
+                        Get<Button>(form, "generateSitemap").PerformClick();
+                        Assert.Null(said);
                         Request(form).SetRequestFilePath(Path.Combine(folder, "site.request"));
                         When("GeneratorProgress", f => Get<Button>(f, "close").Enabled, progress => Get<Button>(progress, "close").PerformClick());
                         Get<Button>(form, "generateSitemap").PerformClick();
@@ -212,6 +221,11 @@ namespace Tests
                     Menu(form, "fileToolStripMenuItem", "newToolStripMenuItem").PerformClick();
                     Assert.Equal("http://localhost/", Get<TextBox>(form, "startUrls").Text);
                     Assert.Equal("Sitemap generator - New*", form.Text);
+
+                    CancelFileDialog();
+                    When("MessageBoxForm", f => true, box => Answer(box, "Yes"));
+                    Menu(form, "fileToolStripMenuItem", "newToolStripMenuItem").PerformClick();
+                    Assert.Equal("http://localhost/", Get<TextBox>(form, "startUrls").Text);
 
                     When("MessageBoxForm", f => true, box => Answer(box, "No"));
                     Menu(form, "fileToolStripMenuItem", "closeToolStripMenuItem").PerformClick();
@@ -322,6 +336,20 @@ namespace Tests
                     When("MessageBoxForm", f => true, box =>
                     {
                         prompts++;
+                        CancelFileDialog();
+                        When("SaveChangesPrompt", f => true, prompt =>
+                        {
+                            prompts++;
+                            Get<Button>(prompt, "cancel").PerformClick();
+                        });
+                        Answer(box, "Yes");
+                    });
+                    Menu(form, "fileToolStripMenuItem", "exitToolStripMenuItem").PerformClick();
+                    Assert.True(form.Visible && !form.IsDisposed);
+
+                    When("MessageBoxForm", f => true, box =>
+                    {
+                        prompts++;
                         When("SaveChangesPrompt", f => true, prompt =>
                         {
                             prompts++;
@@ -338,7 +366,7 @@ namespace Tests
                     closed = form.IsDisposed;
                 }
             });
-            Assert.Equal(2, prompts);
+            Assert.Equal(3, prompts);
             Assert.True(quittingFeedback);
             Assert.True(closed);
         }
@@ -372,6 +400,12 @@ namespace Tests
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = file;
                 ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
             });
+        }
+
+        /// <summary>Cancels the next file dialog, as a user closing it would.</summary>
+        private static void CancelFileDialog()
+        {
+            When("DialogForm", f => f.Visible, form => form.Close());
         }
 
         /// <summary>The text of a message box (Mono draws it instead of using a label).</summary>

@@ -147,6 +147,10 @@ namespace SitemapGenerator
             if (anythingChanged)
             {
                 SaveRequest();
+                if (anythingChanged)
+                {
+                    return;
+                }
             }
 
             if (setDefaultChangeFrequency.Checked && siteMapRequest.ChangeFrequency == SiteMapChangeFrequency.Undefined)
@@ -159,8 +163,10 @@ namespace SitemapGenerator
                 MessageBox.Show("Invalid request");
                 return;
             }
-            GeneratorProgress progress = new GeneratorProgress(siteMapRequest);
-            progress.ShowDialog();
+            using (GeneratorProgress progress = new GeneratorProgress(siteMapRequest))
+            {
+                progress.ShowDialog();
+            }
         }
 
         private void NewRequest()
@@ -339,6 +345,10 @@ namespace SitemapGenerator
                 else if (result == DialogResult.Yes)
                 {
                     SaveRequest();
+                    if (anythingChanged)
+                    {
+                        return;
+                    }
                 }
             }
             NewRequest();
@@ -361,6 +371,10 @@ namespace SitemapGenerator
                 else if (result == DialogResult.Yes)
                 {
                     SaveRequest();
+                    if (anythingChanged)
+                    {
+                        return;
+                    }
                 }
                 else
                 {

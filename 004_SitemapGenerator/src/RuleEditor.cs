@@ -234,7 +234,7 @@ namespace SitemapGenerator
                 urlDefined.Enabled = false;
                 pageDepthDefined.Enabled = false;
                 contentTypeDefined.Enabled = false;
-                referrerMatchType.Enabled = false;
+                referrerDefined.Enabled = false;
             }            
 
             if (target.UrlDefined)
