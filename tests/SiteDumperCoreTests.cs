@@ -132,6 +132,31 @@ namespace Tests
             Assert.Equal(Path.Combine(folder, "localhost", "index1.html"), page.LocalFilePath);
         }
 
+        [Fact]
+        public void PageDownloaderReportsAFailedPageAndStopsWorkingWhateverTheOutcome()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(Path.Combine(folder, "localhost"));
+            File.WriteAllText(Path.Combine(folder, "localhost", "docs"), string.Empty);
+            using (LocalSite site = SmallSite())
+            {
+                // a web error, a skipped page whose folder is a file, a folder that cannot be made
+                foreach (string path in new[] { "missing.htm", "docs/page.htm", "docs/x/page.htm" })
+                {
+                    Page page = new Page(new Uri(site.Url + path), new PageRenameRuleCollection(), new PageCleanupRuleCollection(), folder);
+                    PageDownloader downloader = new PageDownloader(page, Settings(site, folder));
+                    int errors = 0;
+                    downloader.PageDownloaderExceptionRaised += (sender, e) => errors++;
+
+                    downloader.DownloadPage();
+
+                    Assert.False(downloader.Working);
+                    Assert.Equal(path == "docs/page.htm", page.Downloaded);
+                    Assert.Equal(path == "docs/page.htm" ? 0 : 1, errors);
+                }
+            }
+        }
+
         private static WebAlbum AlbumFor(LocalSite site, string page)
         {
             site.Add("/album", "text/html", page);

@@ -3,7 +3,7 @@
  * (user agent, referrer, cookies, proxy, credentials, timeout). For HTML it applies the cleanup
  * rules, raises the in-scope links as new pages, rewrites links to local paths and writes the
  * result; other content is copied as it is. Client progress is forwarded as an event whose
- * listeners can cancel, and web errors are reported through an event. In scan-only mode the
+ * listeners can cancel, and errors are reported through an event. In scan-only mode the
  * temporary file goes into the target folder and only link discovery happens. The downloader
  * changes the Page it is given: retry count, headers, local path and Downloaded.
  */
@@ -161,6 +161,7 @@ namespace SiteDumperCore
                 if (File.Exists(folderPath))
                 {
                     page.Downloaded = true;
+                    working = false;
                     return;
                 }
 
@@ -234,6 +235,7 @@ namespace SiteDumperCore
                         }
                     }
 
+                    working = false;
                     return;
                 }
 
@@ -304,7 +306,7 @@ namespace SiteDumperCore
                                 page.CreateNewLocalFilePath();
 
                             // File.Copy does not overwrite; if the target exists, the exception
-                            // reaches the outer catch and the page is still marked downloaded.
+                            // reaches the outer catch, which reports it.
                             File.Copy(tempFilePath, page.LocalFilePath);
                         }
                     }
@@ -324,12 +326,17 @@ namespace SiteDumperCore
 
 
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                // Any other error is reported as well, and the page is left not downloaded.
+                OnPageDownloaderExceptionRaised(
+                    new PageDownloaderExceptionRaisedEventArgs(page, exception));
+                working = false;
+                return;
             }
 
-            // Reached after a save, a cancellation or any error caught above; the web error and
-            // folder-clash paths return earlier.
+            // Reached after a save or a cancellation; the web error, folder-clash and other error
+            // paths return earlier.
             page.Downloaded = true;
             working = false;
         }
