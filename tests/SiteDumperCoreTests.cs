@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using SiteDumperCore;
 using SiteDumperCore.DumpCleanupRules;
 using SiteDumperCore.PageCleanupRules;
@@ -14,12 +15,14 @@ namespace Tests
 {
     public class SiteDumperCoreTests
     {
+        private static readonly Encoding Latin1 = Encoding.GetEncoding("iso-8859-1");
+
         private static LocalSite SmallSite()
         {
             LocalSite site = new LocalSite();
-            site.Add("/", "text/html", "<html><body><!-- <a href=\"/hidden.htm\">x</a> --><a href=\"a/page.htm\">A</a>"
-                + "<img src=\"/img/pic.gif\"><a href=\"" + site.OtherHostUrl + "other.htm\">other</a></body></html>");
-            site.Add("/a/page.htm", "text/html", "<html><body><a href=\"../\">home</a><a href=\"deep.htm\">deeper</a></body></html>");
+            site.Add("/", "text/html; charset=iso-8859-1", Latin1.GetBytes("<html><body>café<!-- <a href=\"/hidden.htm\">x</a> --><a href=\"a/page.htm\">A</a>"
+                + "<img src=\"/img/pic.gif\"><a href=\"" + site.OtherHostUrl + "other.htm\">other</a></body></html>"));
+            site.Add("/a/page.htm", "text/html", Latin1.GetBytes("<html><head><meta charset=\"iso-8859-1\"></head><body>crème<a href=\"../\">home</a><a href=\"deep.htm\">deeper</a></body></html>"));
             site.Add("/a/deep.htm", "text/html", "<html><body>deep</body></html>");
             site.Add("/img/pic.gif", "image/gif", new byte[] { 71, 73, 70, 56 });
             site.Add("/hidden.htm", "text/html", "<html><body>hidden</body></html>");
@@ -55,6 +58,8 @@ namespace Tests
                 Assert.Contains("href=\"" + site.OtherHostUrl + "other.htm\"", index);
                 Assert.DoesNotContain("hidden", index);
                 Assert.Contains("href=\"../index.html\"", File.ReadAllText(Path.Combine(folder, "localhost", "a", "page.html")));
+                Assert.Contains("café", File.ReadAllText(Path.Combine(folder, "localhost", "index.html"), Latin1));
+                Assert.Contains("crème", File.ReadAllText(Path.Combine(folder, "localhost", "a", "page.html"), Latin1));
                 Assert.DoesNotContain(site.Requests.ToArray(), r => r.EndsWith("deep.htm") || r.StartsWith("127.0.0.1"));
             }
         }

@@ -11,6 +11,7 @@ using System;
 using System.IO;
 using RenreNia.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Net;
 using SiteDumperCore.Settings;
 using SiteDumperCore.HtmlParserEngine;
@@ -246,8 +247,25 @@ namespace SiteDumperCore
                     string rawDownloadedPageData = string.Empty;
 
                     // Read as text, as UTF-8 unless a byte order mark says otherwise, so the
-                    // check, cleanup and rewrite all work on a string.
+                    // check, cleanup and rewrite all work on a string. When the Content-Type
+                    // header, or else a meta tag, declares a known charset, the page is read and
+                    // written in that charset.
                     rawDownloadedPageData = File.ReadAllText(tempFilePath);
+                    Encoding encoding = Encoding.UTF8;
+                    Match charset = Regex.Match(page.ContentType + rawDownloadedPageData,
+                        "(^[^<]*|<meta[^>]+)charset=[\"']?([\\w.:-]+)", RegexOptions.IgnoreCase);
+                    try
+                    {
+                        if (charset.Success)
+                        {
+                            encoding = Encoding.GetEncoding(charset.Groups[2].Value);
+                            rawDownloadedPageData = File.ReadAllText(tempFilePath, encoding);
+                        }
+                    }
+                    catch (ArgumentException)
+                    {
+                        //an unknown charset leaves the page as UTF-8
+                    }
 
                     // check if the file has a "Content-Disposition: attachment'
                     // if it does we recreate the local file path to avoid
@@ -292,9 +310,9 @@ namespace SiteDumperCore
                             if (page.IsFileColidingOnDisk())
                                 page.CreateNewLocalFilePath();
 
-                            File.WriteAllText(
+                            File.WriteAllBytes(
                                 page.LocalFilePath,
-                                rawDownloadedPageData);
+                                encoding.GetBytes(rawDownloadedPageData));
 
                         }
                     }
