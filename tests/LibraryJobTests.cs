@@ -85,6 +85,9 @@ namespace Tests
                 Assert.Equal(DumpStatus.Completed, dumper.DumpStatus);
                 Assert.Equal("stopped", threads.Last());
                 Assert.Equal(5, threads.Count(name => name == "Downloader Thread 0" || name == "Downloader Thread 1"));
+                CountingStep step = (CountingStep)settings.PostDumpSteps[0];
+                Assert.Equal(new[] { 1, 5 }, new[] { step.Runs, step.PagesDownloaded });
+                Assert.False(File.Exists(Path.ChangeExtension(settings.CurrentSettingsFile, ".pages")));
                 settings.MaximumDownloaderThreads = 0;
                 Assert.ThrowsAny<Exception>(() => new Dumper(settings).DumpThreaded());
             }

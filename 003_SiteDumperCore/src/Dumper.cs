@@ -485,6 +485,14 @@ namespace SiteDumperCore
                 DumpCleanupRules.DumpCleanupRuleCollection dumpCleanup = new DumpCleanupRules.DumpCleanupRuleCollection(settings.DumpCleanupRules);
                 dumpCleanup.Cleanup(settings.TargetFolder);
 
+                // Do the post steps, then delete the pages file
+                PostDumpSteps.PostDumpStepCollection postStepCollection = new PostDumpSteps.PostDumpStepCollection(settings.PostDumpSteps);
+                postStepCollection.ExecutePostDumpSteps(Pages);
+                if(File.Exists(PagesFile))
+                {
+                    File.Delete(PagesFile);
+                }
+
                 this.DumpStatus = DumpStatus.Completed;
             }
 
