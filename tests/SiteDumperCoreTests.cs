@@ -47,7 +47,9 @@ namespace Tests
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             using (LocalSite site = SmallSite())
             {
-                new Dumper(Settings(site, folder)).Dump();
+                ProjectSettings settings = Settings(site, folder);
+                settings.DumpCleanupRules = new DumpCleanupRule[] { new DeleteAllFilesAndFolders { ExtensionToKeep = ".html" } };
+                new Dumper(settings).Dump();
 
                 string[] files = Directory.GetFiles(folder, "*", SearchOption.AllDirectories)
                     .Select(f => f.Substring(folder.Length + 1).Replace('\\', '/')).OrderBy(f => f).ToArray();

@@ -44,7 +44,7 @@ namespace SiteDumperCore.DumpCleanupRules
 			}
 		}
 		/// <summary>
-		/// Delete all files.
+		/// Delete all files and folders; with an extension to keep, its files and their folders stay.
 		/// </summary>
 		/// <param name="dumpFolder">Location of the dump folder.</param>
 		public override void Cleanup(string dumpFolder)
@@ -56,11 +56,21 @@ namespace SiteDumperCore.DumpCleanupRules
 			foreach (string fileToCleanUp in Directory.GetFiles(dumpFolder))
 			{
 				string extension = Path.GetExtension(fileToCleanUp);
-				File.Delete(fileToCleanUp);
+				if (string.Compare(extensionToKeep, extension, true) != 0)
+				{
+					File.Delete(fileToCleanUp);
+				}
 			}
 			foreach (string folderToDelete in Directory.GetDirectories(dumpFolder))
 			{
-				Directory.Delete(folderToDelete, true);
+				if (extensionToKeep != null)
+				{
+					Cleanup(folderToDelete);
+				}
+				if (extensionToKeep == null || Directory.GetFileSystemEntries(folderToDelete).Length == 0)
+				{
+					Directory.Delete(folderToDelete, true);
+				}
 			}
 		}
 		#endregion
