@@ -356,6 +356,9 @@ namespace Tests
             items.Sort(byLink);
             Assert.Equal(new[] { 2, 1, 3 }, items.Select(i => i.Number));
             Assert.Equal(0, byLink.Compare(items[0], new Item { Link = new Uri("http://a/") }));
+            items.Add(new Item { Number = 4 });
+            items.Sort(byLink);
+            Assert.Equal(new[] { 4, 2, 1, 3 }, items.Select(i => i.Number));
 
             Assert.Equal(new[] { "example.com", "example.com", "localhost", "" }, new[] { "http://cat1.example.com/path/page.html",
                 "http://example.com/page.html", "http://localhost:8080/", "example.com/page.html" }.Select(Utility.GetBaseHost));

@@ -57,9 +57,14 @@ namespace SiteDumperCore
         private int CompareAscending(object xValue, object yValue)
         {
             int result;
-            // First uses the value's own ordering. If the value is not IComparable, equal values
-            // give 0, and any other pair is ordered by comparing their ToString() text.
-            if (xValue is IComparable)
+            // Null comes first. Otherwise uses the value's own ordering. If the value is not
+            // IComparable, equal values give 0, and any other pair is ordered by comparing their
+            // ToString() text.
+            if (xValue == null)
+                result = yValue == null ? 0 : -1;
+            else if (yValue == null)
+                result = 1;
+            else if (xValue is IComparable)
                 result = ((IComparable)xValue).CompareTo(yValue);
             else if (xValue.Equals(yValue))
                 result = 0;
