@@ -137,6 +137,8 @@ namespace Tests
             Page page = new Page(new Uri("http://localhost/index.html"), new PageRenameRuleCollection(), null, folder);
 
             Assert.Equal(Path.Combine(folder, "localhost", "index1.html"), page.LocalFilePath);
+            Page longPage = new Page(new Uri("http://localhost/" + new string('a', 120) + ".html"), new PageRenameRuleCollection(), null, folder);
+            Assert.Equal(Path.Combine(folder, longPage.LocalFileName), longPage.LocalFilePath);
         }
 
         [Fact]

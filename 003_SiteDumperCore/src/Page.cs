@@ -443,8 +443,8 @@ namespace SiteDumperCore
         /// <summary>
         /// Turns the server path into a relative path under a folder named after the host.
         /// For example, server path /dir/page.aspx on host example.com becomes dir\page.aspx, then
-        /// example.com\dir\page.aspx. Paths over 100 characters are cut to a 36-character GUID plus
-        /// their last 80 characters, so 116 in all.
+        /// example.com\dir\page.aspx. Paths over 100 characters are cut to the page's PageId (its
+        /// 36-character GUID) plus their last 80 characters, so 116 in all, the same on every call.
         /// </summary>
         public string GetRawFileName()
         {
@@ -457,7 +457,7 @@ namespace SiteDumperCore
 
             if ((returnCompareVar.Length > 100))
             {
-                returnCompareVar = (Guid.NewGuid().ToString() + returnCompareVar.Substring(returnCompareVar.Length - 80));
+                returnCompareVar = (pageId + returnCompareVar.Substring(returnCompareVar.Length - 80));
             }
 
             returnCompareVar = url.Host + Path.DirectorySeparatorChar + returnCompareVar;
