@@ -100,8 +100,8 @@ namespace SiteDumperCore
         #region Constructors (3) 
 
         public Page()
-            : this(null, null, null, null)
         {
+            pageId = Guid.NewGuid().ToString();
         }
 
         /// <summary>
