@@ -293,6 +293,7 @@ namespace SiteDumperCore
                 }
                 pages.CurrentPagesFile = PagesFile;
             }
+            pages.PageDiscovered-=new EventHandler<PageDiscoveredEventArgs>(pages_PageDiscovered);
             pages.PageDiscovered+=new EventHandler<PageDiscoveredEventArgs>(pages_PageDiscovered);
         }
 
@@ -520,9 +521,10 @@ namespace SiteDumperCore
         {
             for(int loop=0;loop < workers.Length;loop++)
             {
-                if(workers[loop] != null && workers[loop].ThreadState!=ThreadState.Stopped)
+                Thread worker=workers[loop];
+                if(worker != null && worker.ThreadState!=ThreadState.Stopped)
                 {
-                    workers[loop].Join();
+                    worker.Join();
                 }
             }
         }
@@ -532,9 +534,10 @@ namespace SiteDumperCore
             abortDump=true;
             for(int loop=0;loop < workers.Length;loop++)
             {
-                if(workers[loop] != null && workers[loop].ThreadState!=ThreadState.Stopped)
+                Thread worker=workers[loop];
+                if(worker != null && worker.ThreadState!=ThreadState.Stopped)
                 {
-                    workers[loop].Abort();
+                    worker.Abort();
                 }
             }
         }

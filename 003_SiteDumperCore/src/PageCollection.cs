@@ -119,7 +119,7 @@ namespace SiteDumperCore
             for (int i = 0; i < pages.Count; i++)
             {
                 Page page = pages[i];
-                if (PageAllowedToDownload(page,includeAssigned) &&
+                if (PageAllowedToDownload(page,includeAssigned) && projectSettings != null &&
                     page.DownloadRetryCount < projectSettings.MaximumRetryCount)
                 {
                     if (nextPage == null ||

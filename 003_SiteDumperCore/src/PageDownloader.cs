@@ -240,8 +240,8 @@ namespace SiteDumperCore
                     return;
                 }
 
-                // When a progress listener cancelled, nothing is parsed or saved; the page is
-                // still marked downloaded at the end.
+                // When a progress listener cancelled, nothing is parsed or saved and the temporary
+                // file is deleted; the page is still marked downloaded at the end.
                 if (!enhancedWebClient.DownloadCancelled)
                 {
                     string rawDownloadedPageData = string.Empty;
@@ -339,6 +339,10 @@ namespace SiteDumperCore
                         //swallow exceptions for this - it does not matter too much
                     }
 
+                }
+                else
+                {
+                    File.Delete(tempFilePath);
                 }
 
 
