@@ -348,6 +348,11 @@ namespace SiteDumperCore
 
 
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+                // A stopped or paused threaded dump aborts its workers; that is not a page error.
+                throw;
+            }
             catch (Exception exception)
             {
                 // Any other error is reported as well, and the page is left not downloaded.
