@@ -184,6 +184,11 @@ namespace Tests
                 Queued(2022, SiteMapRequestStatus.Complete);
                 Queued(2026);
                 Assert.Equal(request.SiteMapRequestId, SiteMapRequest.LoadFirstQueuedRequest().SiteMapRequestId);
+                for (int i = 0; i < 1000; i++)
+                {
+                    File.Copy(request.RequestFilePath(), Path.Combine(SiteMapRequest.SiteMapRequestFolder, i + ".request"));
+                }
+                Assert.Equal(request.SiteMapRequestId, SiteMapRequest.LoadFirstQueuedRequest().SiteMapRequestId);
             }
             finally
             {

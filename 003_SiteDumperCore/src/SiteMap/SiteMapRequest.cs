@@ -691,7 +691,7 @@ namespace SiteDumperCore.SiteMap
 								currentRequest.SiteMapRequestDate.Hour,
 								currentRequest.SiteMapRequestDate.Minute,
 								currentRequest.SiteMapRequestDate.Second,
-								counter);
+								0).AddTicks(counter);
 							
 							requestList.Add(requestCreatedDate, currentRequest);
 						}
