@@ -166,7 +166,7 @@ namespace Tests
                 SiteMapRequest request = Queued(2025);
                 request.StartUrl = "http://example.com/";
                 request.AddAdditionalUrl("http://example.com/extra.htm");
-                request.AddSiteMapGeneratorRule(Rule(new SiteMapGeneratorRule { SetPriority = 0.3 }, new Target { MatchAll = true }));
+                request.AddSiteMapGeneratorRule(Rule(new SiteMapGeneratorRule { SetPriority = 0.3, RuleName = "R\u00e8gle" }, new Target { MatchAll = true }));
                 request.Save();
 
                 SiteMapRequest loaded = SiteMapRequest.Load(request.SiteMapRequestId);
@@ -176,7 +176,7 @@ namespace Tests
                 foreach (SiteMapRequest copy in new[] { loaded, SiteMapRequest.DeserializeFromString(request.SerializeToString()) })
                 {
                     Assert.Equal("http://example.com/extra.htm", copy.AdditionalUrls.Single().Url);
-                    Assert.True(copy.StartUrl == request.StartUrl && copy.SiteMapGeneratorRules.Single(r => r.SetPriority == 0.3).Targets.Single().MatchAll);
+                    Assert.True(copy.StartUrl == request.StartUrl && copy.SiteMapGeneratorRules.Single(r => r.SetPriority == 0.3 && r.RuleName == "R\u00e8gle").Targets.Single().MatchAll);
                 }
                 Assert.Null(SiteMapRequest.Load("missing"));
 

@@ -856,7 +856,7 @@ namespace SiteDumperCore.SiteMap
 				w.Close();
 			}
 			byte[] b = m.ToArray();
-			string theString = Encoding.ASCII.GetString(b);
+			string theString = Encoding.UTF8.GetString(b);
 			theString = HttpUtility.UrlEncode(theString);
 			return theString;
 		}
@@ -868,7 +868,7 @@ namespace SiteDumperCore.SiteMap
 		public static SiteMapRequest DeserializeFromString(string data)
 		{
 			string decodedData = HttpUtility.UrlDecode(data);
-			MemoryStream m = new MemoryStream(Encoding.ASCII.GetBytes(decodedData));
+			MemoryStream m = new MemoryStream(Encoding.UTF8.GetBytes(decodedData));
 			XmlSerializer s = new XmlSerializer(typeof(SiteMapRequest));
 			using (TextReader r = new StreamReader(m))
 			{
