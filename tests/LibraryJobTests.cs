@@ -208,7 +208,16 @@ namespace Tests
             Assert.Throws<ArgumentException>(() => map.AddUrl("http://example.com/B"));
             string file = Path.GetTempFileName();
 
-            map.SaveSiteMapXml(file);
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+            try
+            {
+                map.SaveSiteMapXml(file);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             SiteMap loaded = new SiteMap();
             loaded.LoadSiteMapXml(file);
 
@@ -216,6 +225,9 @@ namespace Tests
             SiteMapUrl a = loaded.SiteMapUrls[0], b = loaded.SiteMapUrls[1];
             Assert.Equal(new object[] { new DateTime(2026, 3, 4), SiteMapChangeFrequency.Weekly, 0.8 }, new object[] { a.LastModified, a.ChangeFrequency, a.Priority });
             Assert.False(b.LastModifiedSet || b.PrioritySet || b.ChangeFrequency != SiteMapChangeFrequency.Undefined);
+            File.WriteAllText(file, "<urlset xmlns=\"http://www.sitemaps.org/schemas/sitemap/0.9\"><url><loc>http://example.com/c</loc><lastmod>2026-03-04T10:20:30+02:00</lastmod></url><url><loc>http://example.com/d</loc><lastmod>2026-03-05T10:20:30-05:00</lastmod></url></urlset>");
+            loaded.LoadSiteMapXml(file);
+            Assert.Equal(new[] { new DateTime(2026, 3, 4), new DateTime(2026, 3, 5) }, loaded.SiteMapUrls.Select(u => u.LastModified));
         }
 
         private static SiteMapGeneratorRule Rule(SiteMapGeneratorRule rule, params Target[] targets)

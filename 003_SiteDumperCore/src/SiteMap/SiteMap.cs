@@ -133,7 +133,7 @@ namespace SiteDumperCore.SiteMap
 				urlNode.AppendChild(output.CreateElement("loc", nameSpaceUri)).InnerText = url.Url;
 				if (url.LastModifiedSet)
 				{
-					urlNode.AppendChild(output.CreateElement("lastmod", nameSpaceUri)).InnerText = url.LastModified.ToString("yyyy-MM-dd");
+					urlNode.AppendChild(output.CreateElement("lastmod", nameSpaceUri)).InnerText = url.LastModified.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 				}
 
 				if (url.ChangeFrequency != SiteMapChangeFrequency.Undefined)
@@ -181,7 +181,7 @@ namespace SiteDumperCore.SiteMap
 					
 					if (lastmod != null)
 					{
-						string[] date = lastmod.InnerText.Split('-');
+						string[] date = lastmod.InnerText.Split('T')[0].Split('-');
 						if (date.Length == 3)
 						{
 							url.LastModified = new DateTime(Convert.ToInt32(date[0]), Convert.ToInt32(date[1]), Convert.ToInt32(date[2]));
