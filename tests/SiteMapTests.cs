@@ -84,11 +84,17 @@ namespace Tests
             using (LocalSite site = new LocalSite())
             {
                 SiteMapRequest request = Request(site.OtherHostUrl, site.Url);
+                request.LogFilePath = Guid.NewGuid() + ".log";
 
-                new SiteMapRequestPreparator(request).FulfillRequest();
+                using (SiteMapRequestPreparator preparator = new SiteMapRequestPreparator(request))
+                {
+                    preparator.FulfillRequest();
+                }
 
                 Assert.Equal(SiteMapRequestStatus.Failed, request.RequestStatus);
                 Assert.False(File.Exists(request.SiteMapFilePath));
+                Assert.Contains("Invalid request.", File.ReadAllText(request.LogFilePath));
+                File.Delete(request.LogFilePath);
             }
         }
     }

@@ -273,7 +273,7 @@ namespace SiteDumperCore.SiteMap
             }
             if (loggerStream == null)
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(request.LogFilePath));
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(request.LogFilePath)));
                 loggerStream = new StreamWriter(request.LogFilePath, true);
             }
             loggerStream.WriteLine("{0} - {1}", DateTime.Now.ToString("HH:mm:ss"), String.Format(format, args));
