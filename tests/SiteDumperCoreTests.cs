@@ -212,6 +212,8 @@ namespace Tests
                 Assert.Equal(new[] { site.Url }, settings.SiteUrls);
                 Assert.Contains(site.Requests.ToArray(), r => r.EndsWith("/a/page.htm"));
                 Assert.Equal("a=1; b=2", site.LastCookie);
+                ProjectSettingsHelper.ParseUrlsAndSiteCredentialsFromInput(settings, "http://us%40er:se%2Fcret@localhost/");
+                Assert.Equal("us@er se/cret", settings.Credentials[0].Username + " " + settings.Credentials[0].Password);
             }
         }
 

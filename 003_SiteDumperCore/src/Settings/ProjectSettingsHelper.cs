@@ -31,7 +31,7 @@ namespace SiteDumperCore.Settings
 					string[] userNamePassword = null;
 					if (parsedUri.UserInfo != string.Empty)
 					{
-						userNamePassword = parsedUri.UserInfo.Split(':');
+						userNamePassword = parsedUri.UserInfo.Split(new char[] { ':' }, 2);
 					}
 
 					if (userNamePassword != null
@@ -39,8 +39,8 @@ namespace SiteDumperCore.Settings
 					{
 						SiteCredentials tmpCredentials =
 							new SiteCredentials(
-							userNamePassword[0],
-							userNamePassword[1],
+							Uri.UnescapeDataString(userNamePassword[0]),
+							Uri.UnescapeDataString(userNamePassword[1]),
 							urlNoUserInfo,
 							UrlComparisonType.ExactDomain);
 						credentialsList.Add(tmpCredentials);
