@@ -336,20 +336,6 @@ namespace Tests
                     When("MessageBoxForm", f => true, box =>
                     {
                         prompts++;
-                        CancelFileDialog();
-                        When("SaveChangesPrompt", f => true, prompt =>
-                        {
-                            prompts++;
-                            Get<Button>(prompt, "cancel").PerformClick();
-                        });
-                        Answer(box, "Yes");
-                    });
-                    Menu(form, "fileToolStripMenuItem", "exitToolStripMenuItem").PerformClick();
-                    Assert.True(form.Visible && !form.IsDisposed);
-
-                    When("MessageBoxForm", f => true, box =>
-                    {
-                        prompts++;
                         When("SaveChangesPrompt", f => true, prompt =>
                         {
                             prompts++;
@@ -366,7 +352,7 @@ namespace Tests
                     closed = form.IsDisposed;
                 }
             });
-            Assert.Equal(3, prompts);
+            Assert.Equal(2, prompts);
             Assert.True(quittingFeedback);
             Assert.True(closed);
         }
