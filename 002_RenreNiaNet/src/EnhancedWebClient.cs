@@ -395,7 +395,6 @@ namespace RenreNia.Net
                     contentDisposition = resp.GetResponseHeader("Content-Disposition");
                     lastModified = resp.LastModified;
                     if (resp.GetResponseHeader("Accept-Ranges") == "bytes") resumeIsSupported = true;
-                    resp.GetResponseHeader("ETag");
                 }
                 #endregion determine content length and resumability
 
