@@ -467,8 +467,7 @@ namespace SitemapGenerator
             {
                 try
                 {
-                    SiteMapRequest sitemapRequest = SiteMapRequest.LoadRequestFromFile(dialog.FileName);
-                    siteMapRequest = sitemapRequest;
+                    siteMapRequest = SiteMapRequest.LoadRequestFromFile(dialog.FileName);
                     siteMapRequest.SetRequestFilePath(dialog.FileName);
                     LoadRequest();
                 }
