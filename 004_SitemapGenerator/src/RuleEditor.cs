@@ -314,7 +314,7 @@ namespace SitemapGenerator
 
             if (setPriority.Checked)
             {
-                if (priority.Value < (decimal)0 || priority.Value > (decimal)1)
+                if (priority.Value < 0 || priority.Value > 1)
                 {
                     errors = AddErrorMessage(errors, "Priority should be between 0 and 1.");
                 }
