@@ -39,9 +39,7 @@ namespace SitemapGenerator
         {                        
             if (this.siteMapGeneratorRule == null)
             {
-                SiteMapGeneratorRuleTarget siteMapGeneratorRuleTarget = null;
-
-                RuleEditor.LoadTargets(siteMapGeneratorRuleTarget, matchAll,
+                RuleEditor.LoadTargets(null, matchAll,
                     urlDefined, urlMatchType, urlTarget, pageDepthDefined, pageDepthMatchType, pageDepthTarget,
                 contentTypeDefined, contentTypeMatchType, contentTypeTarget, referrerDefined, referrerMatchType,
                 referrerTarget);
