@@ -162,10 +162,10 @@ namespace SiteDumperCore.WebAlbums {
                             string thumbUrl = htmlTokens[i + 1].GetAttribute( "src" );
                             if ( IsThumbnailLink( thumbUrl ) ) {
                                 // We found one - add it to the collection
-                                Thumbnail estimateGallery = new Thumbnail();
-                                estimateGallery.Url = thumbUrl;
-                                estimateGallery.TargetUrl = target;
-                                thumbnails.AddThumbnail( estimateGallery );
+                                Thumbnail thumbnail = new Thumbnail();
+                                thumbnail.Url = thumbUrl;
+                                thumbnail.TargetUrl = target;
+                                thumbnails.AddThumbnail( thumbnail );
                             }
                         }
                     }
