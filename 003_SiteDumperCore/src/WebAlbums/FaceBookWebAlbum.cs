@@ -227,8 +227,8 @@ namespace SiteDumperCore.WebAlbums
 			// Step 2:  Submit the login credentials and extract the cookies needed to access his content.
 			//
 			string challenge = "";
-			string targetUrl = string.Format("challenge={0}&md5pass=&email={1}&pass={2}&noerror=1", challenge, System.Web.HttpUtility.UrlEncode(username), System.Web.HttpUtility.UrlEncode(password));
-			byte[] data = System.Text.Encoding.ASCII.GetBytes(targetUrl);
+			string postData = string.Format("challenge={0}&md5pass=&email={1}&pass={2}&noerror=1", challenge, System.Web.HttpUtility.UrlEncode(username), System.Web.HttpUtility.UrlEncode(password));
+			byte[] data = System.Text.Encoding.ASCII.GetBytes(postData);
 
 			client.UploadDataOriginal(LoginUrl, "POST", data);
 
