@@ -437,8 +437,7 @@ namespace SiteDumperCore.WebAlbums
 				// webalbumn.
 				//
 				string url = string.Format("{3}?aid={0}&page={2}&id={1}", this.AlbumId, this.UserId, pageNumber, AlbumUrl);
-				string targetUrl = url;
-				string stringContent = client.DownloadStringOriginal(targetUrl);
+				string stringContent = client.DownloadStringOriginal(url);
 
 				// Find all the links on a the main album thumbnail page
 				SiteDumperCore.HtmlParserEngine.HtmlParser parser = new SiteDumperCore.HtmlParserEngine.HtmlParser();
