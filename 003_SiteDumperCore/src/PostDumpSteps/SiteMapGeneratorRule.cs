@@ -587,8 +587,7 @@ namespace SiteDumperCore.PostDumpSteps
 			XmlSerializer deserializer = new XmlSerializer(typeof(SiteMapGeneratorRule[]));
 			using (TextReader textReader = new StreamReader(fileName))
 			{
-				object output = deserializer.Deserialize(textReader);
-				SiteMapGeneratorRule[] rules = (SiteMapGeneratorRule[])output;
+				SiteMapGeneratorRule[] rules = (SiteMapGeneratorRule[])deserializer.Deserialize(textReader);
 				textReader.Close();
 				return rules;
 			}
