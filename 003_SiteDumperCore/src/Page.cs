@@ -448,19 +448,19 @@ namespace SiteDumperCore
         /// </summary>
         public string GetRawFileName()
         {
-            string returnCompareVar = ServerPath.Replace('/', Path.DirectorySeparatorChar);
+            string rawFileName = ServerPath.Replace('/', Path.DirectorySeparatorChar);
 
-            if (returnCompareVar.IndexOf(Path.DirectorySeparatorChar) == 0)
+            if (rawFileName.IndexOf(Path.DirectorySeparatorChar) == 0)
             {
-                returnCompareVar = returnCompareVar.Substring(1);
+                rawFileName = rawFileName.Substring(1);
             }
 
-            if ((returnCompareVar.Length > 100))
+            if ((rawFileName.Length > 100))
             {
-                returnCompareVar = (pageId + returnCompareVar.Substring(returnCompareVar.Length - 80));
+                rawFileName = (pageId + rawFileName.Substring(rawFileName.Length - 80));
             }
 
-            returnCompareVar = url.Host + Path.DirectorySeparatorChar + returnCompareVar;
+            rawFileName = url.Host + Path.DirectorySeparatorChar + rawFileName;
 
             // For an attachment such as attachment; filename="report.pdf", the file name part is
             // replaced and the folder is kept, so example.com\dl\get.aspx becomes
@@ -484,12 +484,12 @@ namespace SiteDumperCore
                         filename = Path.GetFileName(filename);
 
                         if(filename != string.Empty && filename != "." && filename != "..")
-                            returnCompareVar = Path.Combine(Path.GetDirectoryName(returnCompareVar), filename);
+                            rawFileName = Path.Combine(Path.GetDirectoryName(rawFileName), filename);
                     }
                 }
             }
 
-            return returnCompareVar;
+            return rawFileName;
 
         }
 
