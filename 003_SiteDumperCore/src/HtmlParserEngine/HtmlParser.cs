@@ -109,18 +109,18 @@ namespace SiteDumperCore.HtmlParserEngine
         /// a the URI to compare against (which might be 100% absolute, 0% absolute or something in between).
         /// </summary>
         /// <param name="compareAgainst">The compare against.</param>
-        /// <param name="link2">The link2.</param>
+        /// <param name="link">The link.</param>
         /// <param name="urlComparisonType">Type of the URL comparison.</param>
         /// <returns></returns>
-        public static bool IsTargetUrl(Uri compareAgainst, string link2, UrlComparisonType urlComparisonType)
+        public static bool IsTargetUrl(Uri compareAgainst, string link, UrlComparisonType urlComparisonType)
         {
-            if (link2 == null || compareAgainst == null)
+            if (link == null || compareAgainst == null)
             {
                 return false;
             }
             try
             {
-                var uri = new Uri(compareAgainst, link2);
+                var uri = new Uri(compareAgainst, link);
                 return UrlComparisonTypeHelper.UriMatches(compareAgainst, uri, urlComparisonType);
             }
             catch (UriFormatException)
