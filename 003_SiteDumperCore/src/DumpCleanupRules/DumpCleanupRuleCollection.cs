@@ -9,13 +9,13 @@ namespace SiteDumperCore.DumpCleanupRules
     {
         List<DumpCleanupRule> cleanupRules;
 
-        public DumpCleanupRuleCollection(DumpCleanupRule[] pageRenameRules)
+        public DumpCleanupRuleCollection(DumpCleanupRule[] dumpCleanupRules)
         {
             this.cleanupRules = new List<DumpCleanupRule>();
 
-            if (pageRenameRules != null)
+            if (dumpCleanupRules != null)
             {
-                this.cleanupRules.AddRange(pageRenameRules);
+                this.cleanupRules.AddRange(dumpCleanupRules);
             }
         }
 
@@ -24,9 +24,9 @@ namespace SiteDumperCore.DumpCleanupRules
             this.cleanupRules = new List<DumpCleanupRule>();
         }
 
-        public void Add(DumpCleanupRule renameRule)
+        public void Add(DumpCleanupRule cleanupRule)
         {
-            this.cleanupRules.Add(renameRule);
+            this.cleanupRules.Add(cleanupRule);
         }
 
         public DumpCleanupRule[] Rules()
