@@ -10,7 +10,7 @@ namespace SiteDumperCore
         private string referrer;
 
         public StartPage()
-            : this((string) null)
+            : this(null)
         {
         }
 
