@@ -544,11 +544,7 @@ namespace SiteDumperCore
         /// </summary>
         public Page GetRelatedPage(Uri newUrl)
         {
-            Page page;
-            
-            page = new Page(newUrl, this.PageRenameRules, this.PageCleanupRules, this.TargetDirectory);
-
-            return page;
+            return new Page(newUrl, this.PageRenameRules, this.PageCleanupRules, this.TargetDirectory);
         }
 
         public void CompletePage()
