@@ -393,12 +393,12 @@ namespace SiteDumperCore
             SiteDumperCore.HtmlParserEngine.HtmlParser htmlParser 
                 = new HtmlParserEngine.HtmlParser(); ;
 
-            string[] relativeLinks = htmlParser.ParseForLinks(pageData, page.Url);
+            string[] links = htmlParser.ParseForLinks(pageData, page.Url);
 
-            if (relativeLinks == null)
+            if (links == null)
                 return null;
 
-            foreach (string link in relativeLinks)
+            foreach (string link in links)
             {
                 bool foundLink = false;
 
